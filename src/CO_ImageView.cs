@@ -1,0 +1,922 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Printing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace ZALRAREX.Imaging
+{
+    public class CO_ImageView : UserControl
+    {
+        private Bitmap originalImage;
+        private Bitmap currentImage;
+        private bool saveModifiedImage;
+        private bool isSelecting;
+        private bool isCropping;
+        private bool printFullPage = true;
+        private float zoomFactor;
+        private IContainer components;
+        private int imageWidth;
+        private int imageHeight;
+        private Point selectionStart;
+        private Point selectionEnd;
+        private Point frameStart;
+        private Point frameEnd;
+        private SaveFileDialog saveFileDialog;
+        private string filePath = string.Empty;
+        private string saveFileName = string.Empty;
+        private string saveScanRootPath = "";
+
+        public event ImageView_Close CloseImageView
+        {
+            add { this.eCloseImageView += value; }
+            remove { this.eCloseImageView -= value; }
+        }
+
+        private event ImageView_Close eCloseImageView;
+
+        public event ImageView_Changed eImage_Changed;
+
+        public event DraggedImageEventHandler eImage_Cropped;
+
+        private event ImageView_Saved eSaveImage;
+
+        public event ImageView_Changed Image_Changed
+        {
+            add
+            {
+                this.eImage_Changed += value;
+            }
+            remove
+            {
+                this.eImage_Changed -= value;
+            }
+        }
+
+        public event DraggedImageEventHandler Image_Cropped
+        {
+            add
+            {
+                this.eImage_Cropped += value;
+            }
+            remove
+            {
+                this.eImage_Cropped -= value;
+            }
+        }
+
+        public event SelectionEventHandler MouseImagePosition;
+
+        public event ImageView_Saved SaveImage
+        {
+            add
+            {
+                this.eSaveImage += value;
+            }
+            remove
+            {
+                this.eSaveImage -= value;
+            }
+        }
+
+        public event SelectionEventHandler SelectionChanged;
+
+
+        public CO_ImageView()
+        {
+            this.InitializeComponent();
+            this.AutoScroll = true;
+            this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
+        }
+
+        public void Center()
+        {
+            Rectangle clientRectangle = this.ClientRectangle;
+            Point autoScrollPosition = this.AutoScrollPosition;
+            int num = (int)(this.imageWidth * this.zoomFactor);
+            int num2 = (int)(this.imageHeight * this.zoomFactor);
+            if (clientRectangle.Width < num)
+            {
+                autoScrollPosition.X = (num - clientRectangle.Width) >> 1;
+            }
+            if (clientRectangle.Height < num2)
+            {
+                autoScrollPosition.Y = (num2 - clientRectangle.Height) >> 1;
+            }
+            this.AutoScrollPosition = autoScrollPosition;
+        }
+
+        public void Close()
+        {
+            try
+            {
+                if (this.originalImage != null)
+                {
+                    this.originalImage.Dispose();
+                    this.originalImage = null;
+                }
+                if (this.currentImage != null)
+                {
+                    this.currentImage.Dispose();
+                    this.currentImage = null;
+                }
+                this.filePath = "";
+                this.saveFileName = "";
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show("이미지를 Close 하는 도중 문제가 발생: \n" + exception.Message, "이미지 처리 오류", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog("CO_ImageView", "Close", "Error occured during close image", exception.Message);
+            }
+        }
+
+        private static Image CropImage(Image source, Rectangle area)
+        {
+            Bitmap bitmap = null;
+            Image image = null;
+            
+            try
+            {
+                bitmap = new Bitmap(source);
+
+                if ((source.Height > area.Height) && (source.Width > area.Width) && (area.Y < source.Height) && (area.X < source.Width))
+                {
+                    image = bitmap.Clone(area, bitmap.PixelFormat);
+                }
+                else
+                {
+                    image = source;
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, "이미지 처리 오류");
+                image = null;
+            }
+            return image;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        public void FitHeight()
+        {
+            Rectangle clientRectangle = this.ClientRectangle;
+            this.zoomFactor = ((float)clientRectangle.Height) / ((float)(this.imageHeight + 2));
+            this.UpdateScrollSize();
+        }
+
+        public void FitToScreen()
+        {
+            Rectangle clientRectangle = this.ClientRectangle;
+            this.zoomFactor = Math.Min((float)(((float)clientRectangle.Width) / ((float)(this.imageWidth + 2))), (float)(((float)clientRectangle.Height) / ((float)(this.imageHeight + 2))));
+            this.UpdateScrollSize();
+        }
+
+        public void FitWidth()
+        {
+            Rectangle clientRectangle;
+            clientRectangle = this.ClientRectangle;
+            this.zoomFactor = ((float)clientRectangle.Width) / ((float)(this.imageWidth + 50));
+            this.UpdateScrollSize();
+        }
+
+        public Image GetImageThumb()
+        {
+            Image thumbnailImage = null;
+            try
+            {
+                thumbnailImage = (this.currentImage != null)
+                    ? ((Image)this.currentImage.Clone())
+                    : ((Image)this.originalImage.Clone());
+
+                thumbnailImage = ImageProcess.GetThumbnailImage(ref thumbnailImage);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(Language.JEJAK_GETIMAGETHUMBNAIL_ERROR_OCCURED, Language.JEJAK_ERROR_LABEL, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_GETIMAGETHUMBNAIL, Language.JEJAK_ERR_CAPTION, exception.Message);
+            }
+            return thumbnailImage;
+        }
+
+        private void InitializeComponent()
+        {
+            this.saveFileDialog = new SaveFileDialog();
+            this.SuspendLayout();
+
+            this.MouseDown += new MouseEventHandler(this.CO_ImageView_MouseDown);
+            this.MouseUp += new MouseEventHandler(this.CO_ImageView_MouseUp);
+            this.MouseMove += new MouseEventHandler(this.CO_ImageView_MouseMove);
+            this.MouseLeave += new EventHandler(this.CO_ImageView_MouseLeave);
+            
+            this.AutoScaleDimensions = new SizeF(6f, 12f);
+            this.AutoScaleMode = AutoScaleMode.Font;
+
+            this.saveFileDialog.Filter = Language.JEJAK_SAVE_FILTER;
+            this.saveFileDialog.InitialDirectory = Language.JEJAK_FILTER;
+
+            this.BackColor = SystemColors.ButtonShadow;
+            this.Name = Language.JEJAK_COMPONENT_NAME;
+            this.Size = new Size(885, 360);
+            this.ResumeLayout(false);
+        }
+
+        public void LoadImage()
+        {
+            Bitmap image;
+
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                image = (Bitmap)Bitmap.FromFile(this.filePath);
+                this.LoadImage(image);
+                if (image != null)
+                {
+                    image.Dispose();
+                    image = null;
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(Language.JEJAK_LOAD_IMAGE + exception.Message, Language.JEJAK_ERR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_LOADIMAGEFILE, Language.JEJAK_ERR_ICON, exception.Message);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        public void LoadImage(Bitmap image)
+        {
+            bool flag;
+
+            this.Cursor = Cursors.WaitCursor;
+
+            try
+            {
+                flag = this.originalImage != null;
+                if (flag)
+                {
+                    this.originalImage.Dispose();
+                    this.originalImage = null;
+                }
+                
+                this.originalImage = new Bitmap(image);
+                flag = this.currentImage != null;
+                if (flag)
+                {
+                    this.currentImage.Dispose();
+                    this.currentImage = null;
+                }
+
+                this.currentImage = (Bitmap)this.originalImage.Clone();
+                
+                image.Dispose();
+                image = null;
+
+                this.imageWidth = this.originalImage.Width;
+                this.imageHeight = this.originalImage.Height;
+
+                this.FitToScreen();
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(Language.CO_ERROR_LOAD_IMAGE + exception.Message, Language.JEJAK_COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.CO_LOADIMAGE, Language.JEJAK_ERR_ICON, exception.Message);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        public void LoadScanTempImage(Bitmap image)
+        {
+            bool flag;
+
+            this.Cursor = Cursors.WaitCursor;
+
+            try
+            {
+                flag = this.originalImage != null;
+                if (flag)
+                {
+                    this.originalImage.Dispose();
+                    this.originalImage = null;
+                }
+                
+                this.originalImage = image;
+                flag = this.currentImage != null;
+                if (flag)
+                {
+                    this.currentImage.Dispose();
+                    this.currentImage = null;
+                }
+                
+                this.currentImage = null;
+                this.imageWidth = this.originalImage.Width;
+                this.imageHeight = this.originalImage.Height;
+                this.FitToScreen();
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(Language.AL_LOAD_IMAGE + exception.Message, Language.AL_ERR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.AL_COMPO_NAME, Language.AL_ERR_CAPTION, Language.NV_NAME_CO_ERR_LOADIMAGE, exception.Message);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        private void UpdateImageSize()
+        {
+            if (this.currentImage == null)
+            {
+                this.imageWidth = this.originalImage.Width;
+                this.imageHeight = this.originalImage.Height;
+            }
+            else
+            {
+                this.imageWidth = this.currentImage.Width;
+                this.imageHeight = this.currentImage.Height;
+            }
+            this.AutoScrollMinSize = new System.Drawing.Size((int)(this.imageWidth * this.zoomFactor), (int)(this.imageHeight * this.zoomFactor));
+        }
+
+        
+        //Live Zoom
+        public void ZoomIn()
+        {
+            float num = this.zoomFactor * 1.5F;
+
+            if (num <= 10f)
+            {
+                this.zoomFactor = num;
+                this.UpdateScrollSize();
+            }
+        }
+
+        public void ZoomOut()
+        {
+            float num = this.zoomFactor / 1.5f;
+
+            if (num >= 0.05)
+            {
+                this.zoomFactor = num;
+                this.UpdateScrollSize();
+            }
+        }
+
+        private void UpdateScrollSize()
+        {
+            this.AutoScrollMinSize = new System.Drawing.Size((int)(this.imageWidth * this.zoomFactor), (int)(this.imageHeight * this.zoomFactor));
+            this.Invalidate();
+        }
+
+        private void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            Bitmap bmp = this.ViewImage;
+            if (bmp.Width > bmp.Height)
+            {
+                bmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            }
+            int width = e.PageSettings.PaperSize.Width;
+            int height = e.PageSettings.PaperSize.Height;
+            float ratio = Convert.ToSingle(bmp.Width) / Convert.ToSingle(bmp.Height);
+            if (this.printFullPage)
+            {
+                Rectangle pageRect = new Rectangle(0, 0, width, height);
+                e.Graphics.DrawImage((Image)bmp.Clone(), pageRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel);
+            }
+            else
+            {
+                int printWidth = this.MinToInt(Convert.ToSingle(e.PageSettings.PaperSize.Width), bmp.Height * ratio);
+                int printHeight = this.MinToInt(Convert.ToSingle(e.PageSettings.PaperSize.Height), bmp.Width / ratio);
+                Rectangle destRect = new Rectangle(0, 0, printWidth, printHeight);
+                e.Graphics.DrawImage((Image)bmp.Clone(), destRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel);
+            }
+            e.HasMorePages = false;
+        }
+
+        private int MinToInt(float first, float second)
+        {
+            return Convert.ToInt32((first < second) ? first : second);
+        }
+
+        private void ClientToImage(Point clientPoint, out Point imagePoint, out Point screenPoint)
+        {
+            Rectangle clientRectangle = this.ClientRectangle;
+            int num2 = ((int)(this.imageWidth * this.zoomFactor));
+            int num = ((int)(this.imageHeight * this.zoomFactor));
+            int x = (clientRectangle.Width < num2) ? this.AutoScrollPosition.X : ((clientRectangle.Width - num2) / 2);
+            int y = (clientRectangle.Height < num) ? this.AutoScrollPosition.Y : ((clientRectangle.Height - num) / 2);
+            int num3 = Math.Min(Math.Max(x, clientPoint.X), ((x + num2) - 1));
+            int num5 = Math.Min(Math.Max(y, clientPoint.Y), ((y + num) - 1));
+            
+            //Use only Real image size
+            num3 = ((int)((num3 - x) / this.zoomFactor));
+            num5 = (int)((num5 - y) / this.zoomFactor);
+            
+            imagePoint = new Point(num3, num5);
+            screenPoint = this.PointToScreen(new Point(((int)(((float)num3) * this.zoomFactor)) + x, ((int)(num5 * this.zoomFactor)) + y));
+        }
+
+        private void NormalizePoints(ref Point topLeft, ref Point bottomRight)
+        {
+            Point point = topLeft;
+            Point point2 = bottomRight;
+            topLeft.X = Math.Min(point.X, point2.X);
+            topLeft.Y = Math.Min(point.Y, point2.Y);
+            bottomRight.X = Math.Max(point.X, point2.X);
+            bottomRight.Y = Math.Max(point.Y, point2.Y);
+        }
+
+        private void DrawSelectionFrame(Graphics graphics)
+        {
+            Point point = frameStart;
+            Point point2 = frameEnd;
+            NormalizePoints(ref point, ref point2);
+            Rectangle rectangle = new Rectangle(point.X, point.Y, point2.X - point.X + 1, point2.Y - point.Y + 1);
+            ControlPaint.DrawReversibleFrame(rectangle, Color.White, FrameStyle.Dashed);
+        }
+
+        private void CropSelection()
+        {
+            Rectangle sourceRect = new Rectangle();
+            Image image = null;
+            sourceRect.X = selectionStart.X;
+            sourceRect.Y = selectionStart.Y;
+            sourceRect.Width = selectionEnd.X - selectionStart.X;
+            sourceRect.Height = selectionEnd.Y - selectionStart.Y;
+            if (this.currentImage != null)
+            {
+                image = this.currentImage;
+            }
+            else
+            {
+                image = this.originalImage;
+            }
+            bool flag = sourceRect.Width > image.Width;
+            bool flag2 = sourceRect.Height > image.Height;
+            if (flag)
+            {
+                sourceRect.Width = image.Width;
+            }
+            if (flag2)
+            {
+                sourceRect.Height = image.Height - 1;
+            }
+
+            try
+            {
+                Image image2 = this.currentImage;
+                this.currentImage = (Bitmap)CropImage(image, sourceRect);
+                bool flag3 = image2 != null;
+                if (flag3)
+                {
+                    image2.Dispose();
+                    image2 = null;
+                }
+                this.UpdateImageSize();
+                this.Invalidate();
+                bool flag4 = this.eImage_Cropped != null;
+                if (flag4)
+                {
+                    this.eImage_Cropped.DynamicInvoke(new object[0]);
+                }
+                bool flag5 = this.eImage_Changed != null;
+                if (flag5)
+                {
+                    this.eImage_Changed();
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show("이미지를 자르는 도중 문제가 발생: \n" + exception.Message, "처리 오류");
+            }
+            finally
+            {
+                this.isCropping = false;
+            }
+        }
+
+        //Repaint area
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Image image;
+            try
+            {
+                if (this.currentImage != null)
+                {
+                    image = this.currentImage;
+                }
+                else
+                {
+                    if (this.originalImage == null)
+                    {
+                        return;
+                    }
+                    
+                    image = this.originalImage;
+                }
+
+                Graphics graphics = e.Graphics;
+                Rectangle clientRectangle = this.ClientRectangle;
+                int num = (int)(this.imageWidth * this.zoomFactor);
+                int num2 = (int)(this.imageHeight * this.zoomFactor);
+                int x = (clientRectangle.Width < num) ? this.AutoScrollPosition.X : ((clientRectangle.Width - num) / 2);
+                int y = (clientRectangle.Height < num2) ? this.AutoScrollPosition.Y : ((clientRectangle.Height - num2) / 2);
+                Pen pen = new Pen(Color.FromArgb(0, 0, 0));
+                graphics.DrawRectangle(pen, x - 1, y - 1, num + 1, num2 + 1);
+                graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                graphics.DrawImage(image, x, y, num, num2);
+                pen.Dispose();
+            }
+            catch (Exception exception)
+            {
+                LogProxy.AddErrorLog(Language.JEJAK_OE_COMPO_NAME, Language.JEJAK_OE_ERROR_CAPTION, Language.JEJAK_OE_POSTFIX_NAME, exception.Message);
+            }
+        }
+
+        public void Print()
+        {
+            this.printFullPage = true;
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += new PrintPageEventHandler(this.PrintDocument_PrintPage);
+            document.Print();
+        }
+
+        public void Print(bool fullPage)
+        {
+            this.printFullPage = fullPage;
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += new PrintPageEventHandler(this.PrintDocument_PrintPage);
+            document.Print();
+        }
+
+        public void RotateFlip(int degrees)
+        {
+            RotateFlipType rotateFlipType;
+            try
+            {
+                this.Cursor = Cursors.WaitCursor;
+                rotateFlipType = RotateFlipType.RotateNoneFlipNone;
+                int num = degrees;
+                if (num == 90)
+                {
+                    rotateFlipType = RotateFlipType.Rotate90FlipNone;
+                }
+                else
+                {
+                    if (num != 180)
+                    {
+                        if (num == -90)
+                        {
+                            rotateFlipType = RotateFlipType.Rotate270FlipNone;
+                        }
+                    }
+                    else
+                    {
+                        rotateFlipType = RotateFlipType.Rotate180FlipNone;
+                    }
+                }
+
+                this.currentImage.RotateFlip(rotateFlipType);
+                this.UpdateImageSize();
+                this.Invalidate();
+                bool flag = this.eImage_Changed != null;
+                if (flag)
+                {
+                    this.eImage_Changed();
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(Language.CO_ROTATE + exception.Message, Language.CO_CAPTION_ERR, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        public bool Save()
+        {
+            bool flag = false;
+            
+            try
+            {
+                this.Cursor = Cursors.WaitCursor;
+
+                if (!this.saveModifiedImage)
+                {
+                    return false;
+                }
+
+                if (this.filePath == "")
+                {
+                    this.saveFileDialog.Title = Language.CO_SAVE_TIFF_AND_JPGFILE;
+                    if (System.Windows.Forms.DialogResult.OK == this.saveFileDialog.ShowDialog())
+                    {
+                        if (!this.saveFileDialog.FileName.ToLower().EndsWith(".jpg"))
+                        {
+                            this.saveFileName = this.saveFileDialog.FileName + ".jpg";
+                        }
+                        else
+                        {
+                            this.saveFileName = this.saveFileDialog.FileName;
+                        }
+                        ImageProcess.SaveToJpeg(this.saveFileName, this.currentImage, 100L);
+                    }
+                    else
+                    {
+                        MessageBox.Show(Language.JEJAK_ERROR_NOT_SAVING, Language.JEJAK_ERR_CAPTION);
+                        flag = true;
+                    }
+                }
+                else
+                {
+                    ImageProcess.SaveToJpeg(this.filePath, this.currentImage, 100L);
+
+                    //Create Thumnail Image
+                    ImageProcess.CreateThumbnailImage(this.filePath);
+                }
+
+                if (this.eSaveImage != null)
+                {
+                    Invoke(this.eSaveImage, new object[] { this.currentImage });
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(Language.JEJAK_ERROR_SAVE_IMAGEFILE + exception.Message, Language.JEJAK_COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_ICON_ERR_ICON, "Error Occured during Saving image", exception.Message);
+                
+                flag = false;            
+            }
+            finally
+            {
+                this.Cursor = Cursors.Default;
+            }
+
+            return flag;
+        }
+
+        
+
+        //Mouse Down Event
+        private void CO_ImageView_MouseDown(object sender, MouseEventArgs e)
+        {
+            Graphics graphics;
+            bool flag = e.Button == MouseButtons.Right;
+
+            if (flag)
+            {
+                if (!this.isSelecting)
+                {
+                    this.isCropping = false;
+                    this.Cursor = Cursors.Default;
+                }
+            }
+            
+            if ((e.Button == MouseButtons.Left) && this.isCropping)
+            {
+                graphics = this.CreateGraphics();
+                ClientToImage(new Point(e.X, e.Y), out this.selectionStart, out this.frameStart);
+
+                this.selectionEnd = this.selectionStart;
+                this.frameEnd = this.frameStart;
+                this.isSelecting = true;
+                this.Capture = true;
+                this.DrawSelectionFrame(graphics);
+                graphics.Dispose();
+                graphics = null;
+            }
+        }
+
+        //if Mouse is leave
+        private void CO_ImageView_MouseLeave(object sender, EventArgs e)
+        {
+            if (!this.isSelecting)
+            {
+                if (this.MouseImagePosition != null)
+                {
+                    this.MouseImagePosition(this, new SelectionEventArgs(new System.Drawing.Point(-1, -1)));
+                }
+            }
+        }
+
+        //Moving...
+        private void CO_ImageView_MouseMove(object sender, MouseEventArgs e)
+        {
+            Graphics g;
+            Rectangle clientRectangle;
+            Point autoScrollPosition;
+            int num;
+            int num2;
+            Point topLeft; Point bottomRight;
+            int num3;
+            int num4;
+            bool flag;
+
+            if (this.isSelecting)
+            {
+                g = this.CreateGraphics();
+                this.DrawSelectionFrame(g);
+
+                this.ClientToImage(new Point(e.X, e.Y), out this.selectionEnd, out this.frameEnd);
+
+                topLeft = this.selectionStart;
+                bottomRight = this.selectionEnd;
+                this.NormalizePoints(ref topLeft, ref bottomRight);
+                if (this.SelectionChanged != null)
+                {
+                    this.SelectionChanged(this, new SelectionEventArgs(topLeft, new Size((bottomRight.X - topLeft.X) + 1, (bottomRight.Y - topLeft.Y) + 1)));
+                }
+                this.DrawSelectionFrame(g);
+                g.Dispose();
+            }
+
+            if (this.MouseImagePosition != null)
+            {
+                clientRectangle = this.ClientRectangle;
+                num = (int)(this.imageWidth * this.zoomFactor);
+                num2 = (int)(this.imageHeight * this.zoomFactor);
+                flag = clientRectangle.Width < num;
+                
+                if (flag)
+                {
+                    autoScrollPosition = this.AutoScrollPosition;
+                    num3 = autoScrollPosition.X;
+                }
+                else
+                {
+                    num3 = (clientRectangle.Width - num) / 2;
+                }
+                
+                num4 = num3;
+                flag = clientRectangle.Height < num2;
+                if (flag)
+                {
+                    autoScrollPosition = this.AutoScrollPosition;
+                    num3 = autoScrollPosition.Y;
+                }
+                else
+                {
+                    num3 = (clientRectangle.Height - num2) / 2;
+                }
+                int num5 = num3;
+
+                if ((e.X >= num4) && (e.X < (num4 + num)) && (e.Y >= num5) && (e.Y < (num5 + num2)))
+                {
+                    this.MouseImagePosition(this, new SelectionEventArgs(new Point((int)((e.X - num4) / this.zoomFactor), (int)((e.Y - num5) / this.zoomFactor))));
+                }
+                else
+                {
+                    this.MouseImagePosition(this, new SelectionEventArgs(new Point(-1, -1)));
+                }
+            }
+        }
+
+        private void CO_ImageView_MouseUp(object sender, MouseEventArgs e)
+        {
+            Graphics graphics;
+            if (this.isSelecting)
+            {
+                graphics = this.CreateGraphics();
+                this.DrawSelectionFrame(graphics);
+                graphics.Dispose();
+                this.NormalizePoints(ref this.selectionStart, ref this.selectionEnd);
+                
+                this.Cursor = Cursors.Default;
+                
+                this.isCropping = false;
+
+                this.CropSelection();
+                
+                this.isSelecting = false;
+                
+                this.Capture = false;
+            }
+        }
+
+
+        public void UndoCropImage()
+        {
+            Image image = null;
+            try
+            {
+                image = this.currentImage;
+                this.currentImage = (Bitmap)this.originalImage.Clone();
+
+                if (image != null)
+                {
+                    image.Dispose();
+                    image = null;
+                }
+
+                this.UpdateImageSize();
+                this.Invalidate();
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show("이미지 자르기 취소하는 중 오류가 발생: \n" + exception.Message, "이미지 처리 오류");
+            }
+            finally
+            {
+                this.isCropping = false;
+            }
+        }
+
+
+        public bool CroppingFlag
+        {
+            get
+            {
+                return this.isCropping;
+            }
+            set
+            {
+                this.isCropping = value;
+                this.Cursor = (value == false) ? Cursors.Default : Cursors.Cross;
+            }
+        }
+        public string FilePath
+        {
+            get
+            {
+                return this.filePath;
+            }
+            set
+            {
+                if (!File.Exists(value))
+                {
+                    this.filePath = "";
+                }
+                else
+                {
+                    this.filePath = value;
+                }
+            }
+        }
+
+        public bool IsSaveModifyImage
+        {
+            get { return this.saveModifiedImage; }
+            set { this.saveModifiedImage = value; }
+        }
+
+        public string SaveFileName
+        {
+            get
+            {
+                return this.saveFileName;
+            }
+            set
+            {
+                this.saveFileName = value;
+            }
+        }
+
+        public string SaveScanRootPath
+        {
+            get
+            {
+                return this.saveScanRootPath;
+            }
+            set
+            {
+                this.saveScanRootPath = value;
+            }
+        }
+
+        public Bitmap ViewImage
+        {
+            get
+            {
+                if (this.currentImage != null)
+                {
+                    return (Bitmap)this.currentImage.Clone();
+                }
+
+                if (this.originalImage != null)
+                {
+                    return (Bitmap)this.originalImage.Clone();
+                }
+
+                return null;
+            }
+        }
+    }
+}
