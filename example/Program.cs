@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+using ZALRAREX.Imaging;
+
+namespace ZALRAREX.Imaging.Example
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            Form form = new Form { Text = "ZALRAREX.Imaging", Width = 900, Height = 600 };
+            CO_CoorMsImageView viewer = new CO_CoorMsImageView { Dock = DockStyle.Fill };
+            form.Controls.Add(viewer);
+            viewer.LoadImage(args[0]);
+            Application.Run(form);
+        }
+    }
+}
