@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZALRAREX.Imaging;
 
 namespace ZALRAREX.Imaging.Example
 {

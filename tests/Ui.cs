@@ -66,7 +66,7 @@ namespace ZALRAREX.Imaging.Tests
 
         public static void Click(Control parent, string name)
         {
-            All(parent).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Name == name).PerformClick();
+            Button(parent, name).PerformClick();
             Application.DoEvents();
         }
 
