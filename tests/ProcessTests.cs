@@ -37,6 +37,7 @@ namespace ZALRAREX.Imaging.Tests
         [Fact]
         public void FramePutsTheDraggedPartOnAWhitePage()
         {
+            Ui.Click(panel, "btnCutImage");
             Pick("btnSelectImage");
             Rectangle part = left.DraggedRectangle;
             Bitmap page = right.SourceImage;

@@ -519,11 +519,12 @@ namespace ZALRAREX.Imaging
         /// <param name="e">事件参数</param>
         private void btnSelectImage_CheckedChanged(object sender, EventArgs e)
         {
-            ucImage1.DraggingFlag = btnSelectImage.Checked;
             if (btnSelectImage.Checked)
             {
                 btnCutImage.Checked = false;
             }
+
+            ucImage1.DraggingFlag = btnSelectImage.Checked;
         }
 
         /// <summary>
