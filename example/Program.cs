@@ -11,7 +11,10 @@ namespace ZALRAREX.Imaging.Example
             Form form = new Form { Text = "ZALRAREX.Imaging", Width = 900, Height = 600 };
             CO_CoorMsImageView viewer = new CO_CoorMsImageView { Dock = DockStyle.Fill };
             form.Controls.Add(viewer);
-            viewer.LoadImage(args[0]);
+            if (args.Length > 0)
+            {
+                viewer.LoadImage(args[0]);
+            }
             Application.Run(form);
         }
     }

@@ -449,6 +449,10 @@ namespace ZALRAREX.Imaging
 			{
 				image = originalImage;
 			}
+			if (image == null)
+			{
+				return;
+			}
 			draggedRectangle = default(Rectangle);
 			draggedRectangle.X = dragStart.X;
 			draggedRectangle.Y = dragStart.Y;

@@ -141,13 +141,13 @@ namespace ZALRAREX.Imaging
             {
                 bitmap = new Bitmap(source);
 
-                if ((source.Height > area.Height) && (source.Width > area.Width) && (area.Y < source.Height) && (area.X < source.Width))
+                if ((source.Height > area.Height) && (source.Width > area.Width) && (area.Y < source.Height) && (area.X < source.Width) && (area.Width > 0) && (area.Height > 0))
                 {
                     image = bitmap.Clone(area, bitmap.PixelFormat);
                 }
                 else
                 {
-                    image = source;
+                    image = bitmap;
                 }
             }
             catch (Exception exception)
@@ -323,7 +323,7 @@ namespace ZALRAREX.Imaging
                     this.currentImage = null;
                 }
                 
-                this.currentImage = null;
+                this.currentImage = (Bitmap)this.originalImage.Clone();
                 this.imageWidth = this.originalImage.Width;
                 this.imageHeight = this.originalImage.Height;
                 this.FitToScreen();
@@ -466,6 +466,10 @@ namespace ZALRAREX.Imaging
             else
             {
                 image = this.originalImage;
+            }
+            if (image == null)
+            {
+                return;
             }
             bool flag = sourceRect.Width > image.Width;
             bool flag2 = sourceRect.Height > image.Height;
@@ -642,7 +646,7 @@ namespace ZALRAREX.Imaging
                     else
                     {
                         MessageBox.Show(Language.JEJAK_ERROR_NOT_SAVING, Language.JEJAK_ERR_CAPTION);
-                        flag = true;
+                        return false;
                     }
                 }
                 else
@@ -652,6 +656,7 @@ namespace ZALRAREX.Imaging
                     //Create Thumnail Image
                     ImageProcess.CreateThumbnailImage(this.filePath);
                 }
+                flag = true;
 
                 if (this.eSaveImage != null)
                 {

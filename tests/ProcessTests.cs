@@ -32,6 +32,10 @@ namespace ZALRAREX.Imaging.Tests
             Assert.InRange(part.X, 50, 99);
             Assert.Equal(part.Size, right.SourceImage.Size);
             Ui.AssertPixel(part.X + 5, part.Y + 3, right.SourceImage, 5, 3);
+
+            CO_Image empty = Ui.Show(new CO_Image { DraggingFlag = true });
+            Ui.Drag(empty, new Point(10, 10), new Point(50, 50));
+            Assert.Null(empty.DraggedImage);
         }
 
         [Fact]

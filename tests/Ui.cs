@@ -93,7 +93,7 @@ namespace ZALRAREX.Imaging.Tests
             Application.DoEvents();
         }
 
-        /// <summary>Runs the action, closing the message box it shows; returns the box's text, or null if none showed.</summary>
+        /// <summary>Runs the action, closing the dialogs it shows; returns the message box's text, or null if none showed.</summary>
         public static string Message(Action action)
         {
             string text = null;
@@ -101,14 +101,11 @@ namespace ZALRAREX.Imaging.Tests
             {
                 timer.Tick += (sender, e) =>
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToArray())
                     {
                         FieldInfo field = form.GetType().GetField("msgbox_text", Hidden);
-                        if (field != null)
-                        {
-                            text = (string)field.GetValue(form);
-                            form.Close();
-                        }
+                        text = field != null ? (string)field.GetValue(form) : text;
+                        form.Close();
                     }
                 };
                 timer.Start();

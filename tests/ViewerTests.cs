@@ -33,6 +33,8 @@ namespace ZALRAREX.Imaging.Tests
 
             view.LoadScanTempImage(Ui.Picture(50, 40));
             Ui.AssertPixel(30, 20, view.ViewImage, 30, 20);
+            Ui.Message(() => Ui.Click(viewer, "Btn_Right"));
+            Assert.Equal(new Size(40, 50), view.ViewImage.Size);
 
             viewer.Close();
             Assert.Null(view.ViewImage);
@@ -105,6 +107,15 @@ namespace ZALRAREX.Imaging.Tests
             Ui.Click(viewer, "Btn_Cut");
             Assert.Equal(new Size(200, 100), view.ViewImage.Size);
             Assert.False(Ui.Button(viewer, "Btn_Cut").Enabled);
+
+            Ui.Click(viewer, "Btn_Cutting");
+            Assert.Null(Ui.Message(() => Ui.Drag(view, Ui.Centre(view, 0, 0), Ui.Centre(view, 0, 0))));
+            Assert.Equal(new Size(200, 100), view.ViewImage.Size);
+
+            CO_CoorMsImageView empty = Ui.Show(new CO_CoorMsImageView());
+            Ui.Click(empty, "Btn_Cutting");
+            Ui.Drag(Ui.Find<CO_ImageView>(empty), new Point(10, 10), new Point(50, 50));
+            Assert.Null(Ui.Find<CO_ImageView>(empty).ViewImage);
         }
 
         [Fact]
@@ -142,6 +153,20 @@ namespace ZALRAREX.Imaging.Tests
                 Assert.Equal(new Size(60, 120), thumb.Size);
             }
             Assert.False(Ui.Button(viewer, "Btn_Save").Enabled);
+            Assert.True(Ui.Find<CO_ImageView>(viewer).Save());
+        }
+
+        [Fact]
+        public void CancelledSaveAsSavesNothing()
+        {
+            CO_ImageView view = Ui.Show(new CO_ImageView { IsSaveModifyImage = true });
+            view.LoadImage(Ui.Picture(20, 10));
+            int saved = 0;
+            view.SaveImage += image => saved++;
+            bool result = true;
+            Assert.Equal(Language.JEJAK_ERROR_NOT_SAVING, Ui.Message(() => result = view.Save()));
+            Assert.False(result);
+            Assert.Equal(0, saved);
         }
 
         [Fact]

@@ -49,12 +49,13 @@ namespace ZALRAREX.Imaging
                     bitmap = new Bitmap(path);
                     bitmap2 = new Bitmap(bitmap);
                     bitmap.Dispose();
-                    File.Delete(path);
                 }
                 if (bitmap2 != null)
                 {
                     bitmap2 = this.AddTryImage(bitmap2);
-                    ImageProcess.SaveToJpeg(path, bitmap2, 100L);
+                    ImageProcess.SaveToJpeg(path + ".tmp", bitmap2, 100L);
+                    File.Delete(path);
+                    File.Move(path + ".tmp", path);
                     bitmap2.Dispose();
                 }
             }
