@@ -104,7 +104,10 @@ namespace ZALRAREX.Imaging.Tests
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToArray())
                     {
                         FieldInfo field = form.GetType().GetField("msgbox_text", Hidden);
-                        text = field != null ? (string)field.GetValue(form) : text;
+                        if (field != null)
+                        {
+                            text = (string)field.GetValue(form);
+                        }
                         form.Close();
                     }
                 };

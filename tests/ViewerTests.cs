@@ -113,9 +113,10 @@ namespace ZALRAREX.Imaging.Tests
             Assert.Equal(new Size(200, 100), view.ViewImage.Size);
 
             CO_CoorMsImageView empty = Ui.Show(new CO_CoorMsImageView());
+            CO_ImageView emptyView = Ui.Find<CO_ImageView>(empty);
             Ui.Click(empty, "Btn_Cutting");
-            Ui.Drag(Ui.Find<CO_ImageView>(empty), new Point(10, 10), new Point(50, 50));
-            Assert.Null(Ui.Find<CO_ImageView>(empty).ViewImage);
+            Ui.Drag(emptyView, new Point(10, 10), new Point(50, 50));
+            Assert.Null(emptyView.ViewImage);
         }
 
         [Fact]
