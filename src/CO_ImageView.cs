@@ -95,15 +95,15 @@ namespace ZALRAREX.Imaging
         {
             Rectangle clientRectangle = this.ClientRectangle;
             Point autoScrollPosition = this.AutoScrollPosition;
-            int num = (int)(this.imageWidth * this.zoomFactor);
-            int num2 = (int)(this.imageHeight * this.zoomFactor);
-            if (clientRectangle.Width < num)
+            int scaledWidth = (int)(this.imageWidth * this.zoomFactor);
+            int scaledHeight = (int)(this.imageHeight * this.zoomFactor);
+            if (clientRectangle.Width < scaledWidth)
             {
-                autoScrollPosition.X = (num - clientRectangle.Width) >> 1;
+                autoScrollPosition.X = (scaledWidth - clientRectangle.Width) >> 1;
             }
-            if (clientRectangle.Height < num2)
+            if (clientRectangle.Height < scaledHeight)
             {
-                autoScrollPosition.Y = (num2 - clientRectangle.Height) >> 1;
+                autoScrollPosition.Y = (scaledHeight - clientRectangle.Height) >> 1;
             }
             this.AutoScrollPosition = autoScrollPosition;
         }
@@ -170,22 +170,21 @@ namespace ZALRAREX.Imaging
         public void FitHeight()
         {
             Rectangle clientRectangle = this.ClientRectangle;
-            this.zoomFactor = ((float)clientRectangle.Height) / ((float)(this.imageHeight + 2));
+            this.zoomFactor = (float)clientRectangle.Height / (this.imageHeight + 2);
             this.UpdateScrollSize();
         }
 
         public void FitToScreen()
         {
             Rectangle clientRectangle = this.ClientRectangle;
-            this.zoomFactor = Math.Min((float)(((float)clientRectangle.Width) / ((float)(this.imageWidth + 2))), (float)(((float)clientRectangle.Height) / ((float)(this.imageHeight + 2))));
+            this.zoomFactor = Math.Min((float)clientRectangle.Width / (this.imageWidth + 2), (float)clientRectangle.Height / (this.imageHeight + 2));
             this.UpdateScrollSize();
         }
 
         public void FitWidth()
         {
-            Rectangle clientRectangle;
-            clientRectangle = this.ClientRectangle;
-            this.zoomFactor = ((float)clientRectangle.Width) / ((float)(this.imageWidth + 50));
+            Rectangle clientRectangle = this.ClientRectangle;
+            this.zoomFactor = (float)clientRectangle.Width / (this.imageWidth + 50);
             this.UpdateScrollSize();
         }
 
@@ -258,22 +257,18 @@ namespace ZALRAREX.Imaging
 
         public void LoadImage(Bitmap image)
         {
-            bool flag;
-
             this.Cursor = Cursors.WaitCursor;
 
             try
             {
-                flag = this.originalImage != null;
-                if (flag)
+                if (this.originalImage != null)
                 {
                     this.originalImage.Dispose();
                     this.originalImage = null;
                 }
                 
                 this.originalImage = new Bitmap(image);
-                flag = this.currentImage != null;
-                if (flag)
+                if (this.currentImage != null)
                 {
                     this.currentImage.Dispose();
                     this.currentImage = null;
@@ -302,22 +297,18 @@ namespace ZALRAREX.Imaging
 
         public void LoadScanTempImage(Bitmap image)
         {
-            bool flag;
-
             this.Cursor = Cursors.WaitCursor;
 
             try
             {
-                flag = this.originalImage != null;
-                if (flag)
+                if (this.originalImage != null)
                 {
                     this.originalImage.Dispose();
                     this.originalImage = null;
                 }
                 
                 this.originalImage = image;
-                flag = this.currentImage != null;
-                if (flag)
+                if (this.currentImage != null)
                 {
                     this.currentImage.Dispose();
                     this.currentImage = null;
@@ -358,22 +349,22 @@ namespace ZALRAREX.Imaging
         //Live Zoom
         public void ZoomIn()
         {
-            float num = this.zoomFactor * 1.5F;
+            float zoom = this.zoomFactor * 1.5F;
 
-            if (num <= 10f)
+            if (zoom <= 10f)
             {
-                this.zoomFactor = num;
+                this.zoomFactor = zoom;
                 this.UpdateScrollSize();
             }
         }
 
         public void ZoomOut()
         {
-            float num = this.zoomFactor / 1.5f;
+            float zoom = this.zoomFactor / 1.5f;
 
-            if (num >= 0.05)
+            if (zoom >= 0.05)
             {
-                this.zoomFactor = num;
+                this.zoomFactor = zoom;
                 this.UpdateScrollSize();
             }
         }
@@ -417,37 +408,37 @@ namespace ZALRAREX.Imaging
         private void ClientToImage(Point clientPoint, out Point imagePoint, out Point screenPoint)
         {
             Rectangle clientRectangle = this.ClientRectangle;
-            int num2 = ((int)(this.imageWidth * this.zoomFactor));
-            int num = ((int)(this.imageHeight * this.zoomFactor));
-            int x = (clientRectangle.Width < num2) ? this.AutoScrollPosition.X : ((clientRectangle.Width - num2) / 2);
-            int y = (clientRectangle.Height < num) ? this.AutoScrollPosition.Y : ((clientRectangle.Height - num) / 2);
-            int num3 = Math.Min(Math.Max(x, clientPoint.X), ((x + num2) - 1));
-            int num5 = Math.Min(Math.Max(y, clientPoint.Y), ((y + num) - 1));
+            int scaledWidth = (int)(this.imageWidth * this.zoomFactor);
+            int scaledHeight = (int)(this.imageHeight * this.zoomFactor);
+            int x = (clientRectangle.Width < scaledWidth) ? this.AutoScrollPosition.X : ((clientRectangle.Width - scaledWidth) / 2);
+            int y = (clientRectangle.Height < scaledHeight) ? this.AutoScrollPosition.Y : ((clientRectangle.Height - scaledHeight) / 2);
+            int imageX = Math.Min(Math.Max(x, clientPoint.X), ((x + scaledWidth) - 1));
+            int imageY = Math.Min(Math.Max(y, clientPoint.Y), ((y + scaledHeight) - 1));
             
             //Use only Real image size
-            num3 = ((int)((num3 - x) / this.zoomFactor));
-            num5 = (int)((num5 - y) / this.zoomFactor);
+            imageX = (int)((imageX - x) / this.zoomFactor);
+            imageY = (int)((imageY - y) / this.zoomFactor);
             
-            imagePoint = new Point(num3, num5);
-            screenPoint = this.PointToScreen(new Point(((int)(((float)num3) * this.zoomFactor)) + x, ((int)(num5 * this.zoomFactor)) + y));
+            imagePoint = new Point(imageX, imageY);
+            screenPoint = this.PointToScreen(new Point(((int)(imageX * this.zoomFactor)) + x, ((int)(imageY * this.zoomFactor)) + y));
         }
 
         private void NormalizePoints(ref Point topLeft, ref Point bottomRight)
         {
-            Point point = topLeft;
-            Point point2 = bottomRight;
-            topLeft.X = Math.Min(point.X, point2.X);
-            topLeft.Y = Math.Min(point.Y, point2.Y);
-            bottomRight.X = Math.Max(point.X, point2.X);
-            bottomRight.Y = Math.Max(point.Y, point2.Y);
+            Point first = topLeft;
+            Point second = bottomRight;
+            topLeft.X = Math.Min(first.X, second.X);
+            topLeft.Y = Math.Min(first.Y, second.Y);
+            bottomRight.X = Math.Max(first.X, second.X);
+            bottomRight.Y = Math.Max(first.Y, second.Y);
         }
 
         private void DrawSelectionFrame(Graphics graphics)
         {
-            Point point = frameStart;
-            Point point2 = frameEnd;
-            NormalizePoints(ref point, ref point2);
-            Rectangle rectangle = new Rectangle(point.X, point.Y, point2.X - point.X + 1, point2.Y - point.Y + 1);
+            Point topLeft = frameStart;
+            Point bottomRight = frameEnd;
+            NormalizePoints(ref topLeft, ref bottomRight);
+            Rectangle rectangle = new Rectangle(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X + 1, bottomRight.Y - topLeft.Y + 1);
             ControlPaint.DrawReversibleFrame(rectangle, Color.White, FrameStyle.Dashed);
         }
 
@@ -471,36 +462,31 @@ namespace ZALRAREX.Imaging
             {
                 return;
             }
-            bool flag = sourceRect.Width > image.Width;
-            bool flag2 = sourceRect.Height > image.Height;
-            if (flag)
+            if (sourceRect.Width > image.Width)
             {
                 sourceRect.Width = image.Width;
             }
-            if (flag2)
+            if (sourceRect.Height > image.Height)
             {
                 sourceRect.Height = image.Height - 1;
             }
 
             try
             {
-                Image image2 = this.currentImage;
+                Image previous = this.currentImage;
                 this.currentImage = (Bitmap)CropImage(image, sourceRect);
-                bool flag3 = image2 != null;
-                if (flag3)
+                if (previous != null)
                 {
-                    image2.Dispose();
-                    image2 = null;
+                    previous.Dispose();
+                    previous = null;
                 }
                 this.UpdateImageSize();
                 this.Invalidate();
-                bool flag4 = this.eImage_Cropped != null;
-                if (flag4)
+                if (this.eImage_Cropped != null)
                 {
-                    this.eImage_Cropped.DynamicInvoke(new object[0]);
+                    this.eImage_Cropped();
                 }
-                bool flag5 = this.eImage_Changed != null;
-                if (flag5)
+                if (this.eImage_Changed != null)
                 {
                     this.eImage_Changed();
                 }
@@ -537,14 +523,14 @@ namespace ZALRAREX.Imaging
 
                 Graphics graphics = e.Graphics;
                 Rectangle clientRectangle = this.ClientRectangle;
-                int num = (int)(this.imageWidth * this.zoomFactor);
-                int num2 = (int)(this.imageHeight * this.zoomFactor);
-                int x = (clientRectangle.Width < num) ? this.AutoScrollPosition.X : ((clientRectangle.Width - num) / 2);
-                int y = (clientRectangle.Height < num2) ? this.AutoScrollPosition.Y : ((clientRectangle.Height - num2) / 2);
+                int scaledWidth = (int)(this.imageWidth * this.zoomFactor);
+                int scaledHeight = (int)(this.imageHeight * this.zoomFactor);
+                int x = (clientRectangle.Width < scaledWidth) ? this.AutoScrollPosition.X : ((clientRectangle.Width - scaledWidth) / 2);
+                int y = (clientRectangle.Height < scaledHeight) ? this.AutoScrollPosition.Y : ((clientRectangle.Height - scaledHeight) / 2);
                 Pen pen = new Pen(Color.FromArgb(0, 0, 0));
-                graphics.DrawRectangle(pen, x - 1, y - 1, num + 1, num2 + 1);
+                graphics.DrawRectangle(pen, x - 1, y - 1, scaledWidth + 1, scaledHeight + 1);
                 graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-                graphics.DrawImage(image, x, y, num, num2);
+                graphics.DrawImage(image, x, y, scaledWidth, scaledHeight);
                 pen.Dispose();
             }
             catch (Exception exception)
@@ -576,16 +562,15 @@ namespace ZALRAREX.Imaging
             {
                 this.Cursor = Cursors.WaitCursor;
                 rotateFlipType = RotateFlipType.RotateNoneFlipNone;
-                int num = degrees;
-                if (num == 90)
+                if (degrees == 90)
                 {
                     rotateFlipType = RotateFlipType.Rotate90FlipNone;
                 }
                 else
                 {
-                    if (num != 180)
+                    if (degrees != 180)
                     {
-                        if (num == -90)
+                        if (degrees == -90)
                         {
                             rotateFlipType = RotateFlipType.Rotate270FlipNone;
                         }
@@ -599,8 +584,7 @@ namespace ZALRAREX.Imaging
                 this.currentImage.RotateFlip(rotateFlipType);
                 this.UpdateImageSize();
                 this.Invalidate();
-                bool flag = this.eImage_Changed != null;
-                if (flag)
+                if (this.eImage_Changed != null)
                 {
                     this.eImage_Changed();
                 }
@@ -617,7 +601,7 @@ namespace ZALRAREX.Imaging
 
         public bool Save()
         {
-            bool flag = false;
+            bool result = false;
             
             try
             {
@@ -656,7 +640,7 @@ namespace ZALRAREX.Imaging
                     //Create Thumnail Image
                     ImageProcess.CreateThumbnailImage(this.filePath);
                 }
-                flag = true;
+                result = true;
 
                 if (this.eSaveImage != null)
                 {
@@ -668,14 +652,14 @@ namespace ZALRAREX.Imaging
                 MessageBox.Show(Language.JEJAK_ERROR_SAVE_IMAGEFILE + exception.Message, Language.JEJAK_COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_ICON_ERR_ICON, "Error Occured during Saving image", exception.Message);
                 
-                flag = false;            
+                result = false;            
             }
             finally
             {
                 this.Cursor = Cursors.Default;
             }
 
-            return flag;
+            return result;
         }
 
         
@@ -684,9 +668,7 @@ namespace ZALRAREX.Imaging
         private void CO_ImageView_MouseDown(object sender, MouseEventArgs e)
         {
             Graphics graphics;
-            bool flag = e.Button == MouseButtons.Right;
-
-            if (flag)
+            if (e.Button == MouseButtons.Right)
             {
                 if (!this.isSelecting)
                 {
@@ -727,13 +709,11 @@ namespace ZALRAREX.Imaging
         {
             Graphics g;
             Rectangle clientRectangle;
-            Point autoScrollPosition;
-            int num;
-            int num2;
+            int scaledWidth;
+            int scaledHeight;
             Point topLeft; Point bottomRight;
-            int num3;
-            int num4;
-            bool flag;
+            int left;
+            int top;
 
             if (this.isSelecting)
             {
@@ -756,36 +736,30 @@ namespace ZALRAREX.Imaging
             if (this.MouseImagePosition != null)
             {
                 clientRectangle = this.ClientRectangle;
-                num = (int)(this.imageWidth * this.zoomFactor);
-                num2 = (int)(this.imageHeight * this.zoomFactor);
-                flag = clientRectangle.Width < num;
+                scaledWidth = (int)(this.imageWidth * this.zoomFactor);
+                scaledHeight = (int)(this.imageHeight * this.zoomFactor);
                 
-                if (flag)
+                if (clientRectangle.Width < scaledWidth)
                 {
-                    autoScrollPosition = this.AutoScrollPosition;
-                    num3 = autoScrollPosition.X;
+                    left = this.AutoScrollPosition.X;
                 }
                 else
                 {
-                    num3 = (clientRectangle.Width - num) / 2;
+                    left = (clientRectangle.Width - scaledWidth) / 2;
                 }
                 
-                num4 = num3;
-                flag = clientRectangle.Height < num2;
-                if (flag)
+                if (clientRectangle.Height < scaledHeight)
                 {
-                    autoScrollPosition = this.AutoScrollPosition;
-                    num3 = autoScrollPosition.Y;
+                    top = this.AutoScrollPosition.Y;
                 }
                 else
                 {
-                    num3 = (clientRectangle.Height - num2) / 2;
+                    top = (clientRectangle.Height - scaledHeight) / 2;
                 }
-                int num5 = num3;
 
-                if ((e.X >= num4) && (e.X < (num4 + num)) && (e.Y >= num5) && (e.Y < (num5 + num2)))
+                if ((e.X >= left) && (e.X < (left + scaledWidth)) && (e.Y >= top) && (e.Y < (top + scaledHeight)))
                 {
-                    this.MouseImagePosition(this, new SelectionEventArgs(new Point((int)((e.X - num4) / this.zoomFactor), (int)((e.Y - num5) / this.zoomFactor))));
+                    this.MouseImagePosition(this, new SelectionEventArgs(new Point((int)((e.X - left) / this.zoomFactor), (int)((e.Y - top) / this.zoomFactor))));
                 }
                 else
                 {
