@@ -194,15 +194,15 @@ namespace ZALRAREX.Imaging
 		{
 			Rectangle clientRectangle = ClientRectangle;
 			Point autoScrollPosition = AutoScrollPosition;
-			int num = (int)(imageWidth * zoom);
-			int num2 = (int)(imageHeight * zoom);
-			if (clientRectangle.Width < num)
+			int scaledWidth = (int)(imageWidth * zoom);
+			int scaledHeight = (int)(imageHeight * zoom);
+			if (clientRectangle.Width < scaledWidth)
 			{
-				autoScrollPosition.X = num - clientRectangle.Width >> 1;
+				autoScrollPosition.X = scaledWidth - clientRectangle.Width >> 1;
 			}
-			if (clientRectangle.Height < num2)
+			if (clientRectangle.Height < scaledHeight)
 			{
-				autoScrollPosition.Y = num2 - clientRectangle.Height >> 1;
+				autoScrollPosition.Y = scaledHeight - clientRectangle.Height >> 1;
 			}
 			AutoScrollPosition = autoScrollPosition;
 		}
@@ -260,9 +260,9 @@ namespace ZALRAREX.Imaging
 			Image result = null;
 			try
 			{
-				bool flag = area.X < image.Width && area.Y < image.Height && image.Width > area.Width && image.Height > area.Height;
+				bool inside = area.X < image.Width && area.Y < image.Height && image.Width > area.Width && image.Height > area.Height;
 				Bitmap bitmap = new Bitmap(image);
-				if (!flag)
+				if (!inside)
 				{
 					result = image;
 				}
@@ -283,7 +283,7 @@ namespace ZALRAREX.Imaging
 		public void FitToScreen()
 		{
 			Rectangle clientRectangle = ClientRectangle;
-			zoom = Math.Min((float)clientRectangle.Width / (float)(imageWidth + 2), (float)clientRectangle.Height / (float)(imageHeight + 2));
+			zoom = Math.Min((float)clientRectangle.Width / (imageWidth + 2), (float)clientRectangle.Height / (imageHeight + 2));
 			Invalidate();
 		}
 
@@ -317,11 +317,11 @@ namespace ZALRAREX.Imaging
 					originalImage.Dispose();
 					originalImage = null;
 				}
-				Bitmap val = (Bitmap)Image.FromFile(filePath);
-				originalImage = new Bitmap(val);
+				Bitmap file = (Bitmap)Image.FromFile(filePath);
+				originalImage = new Bitmap(file);
 				currentImage = (Bitmap)originalImage.Clone();
-				val.Dispose();
-				val = null;
+				file.Dispose();
+				file = null;
 				imageWidth = originalImage.Width;
 				imageHeight = originalImage.Height;
 				FitToScreen();
@@ -388,36 +388,32 @@ namespace ZALRAREX.Imaging
 		private void ClientToImage(Point clientPoint, out Point imagePoint, out Point screenPoint)
 		{
 			Rectangle clientRectangle = ClientRectangle;
-			int num = (int)(imageWidth * zoom);
-			int num2 = (int)(imageHeight * zoom);
-			int num3;
-			if (clientRectangle.Width >= num)
+			int scaledWidth = (int)(imageWidth * zoom);
+			int scaledHeight = (int)(imageHeight * zoom);
+			int left;
+			if (clientRectangle.Width >= scaledWidth)
 			{
-				num3 = (clientRectangle.Width - num) / 2;
+				left = (clientRectangle.Width - scaledWidth) / 2;
 			}
 			else
 			{
-				Point autoScrollPosition = AutoScrollPosition;
-				num3 = autoScrollPosition.X;
+				left = AutoScrollPosition.X;
 			}
-			int num4 = num3;
-			int num5;
-			if (clientRectangle.Height >= num2)
+			int top;
+			if (clientRectangle.Height >= scaledHeight)
 			{
-				num5 = (clientRectangle.Height - num2) / 2;
+				top = (clientRectangle.Height - scaledHeight) / 2;
 			}
 			else
 			{
-				Point autoScrollPosition = AutoScrollPosition;
-				num5 = autoScrollPosition.Y;
+				top = AutoScrollPosition.Y;
 			}
-			int num6 = num5;
-			int num7 = Math.Min(Math.Max(num4, clientPoint.X), num4 + num - 1);
-			int num8 = Math.Min(Math.Max(num6, clientPoint.Y), num6 + num2 - 1);
-			num7 = (int)((num7 - num4) / zoom);
-			num8 = (int)((num8 - num6) / zoom);
-			imagePoint = new Point(num7, num8);
-			screenPoint = PointToScreen(new Point((int)(num7 * zoom) + num4, (int)(num8 * zoom) + num6));
+			int imageX = Math.Min(Math.Max(left, clientPoint.X), left + scaledWidth - 1);
+			int imageY = Math.Min(Math.Max(top, clientPoint.Y), top + scaledHeight - 1);
+			imageX = (int)((imageX - left) / zoom);
+			imageY = (int)((imageY - top) / zoom);
+			imagePoint = new Point(imageX, imageY);
+			screenPoint = PointToScreen(new Point((int)(imageX * zoom) + left, (int)(imageY * zoom) + top));
 		}
 
 		private void NormalizePoints(ref Point topLeft, ref Point bottomRight)
@@ -477,7 +473,7 @@ namespace ZALRAREX.Imaging
 				}
 				if (imageDraggedHandler != null)
 				{
-					imageDraggedHandler.DynamicInvoke(new object[0]);
+					imageDraggedHandler();
 				}
 			}
 			catch (Exception ex)
@@ -503,31 +499,27 @@ namespace ZALRAREX.Imaging
 				Graphics graphics = e.Graphics;
 				graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
 				Rectangle clientRectangle = ClientRectangle;
-				int num = (int)(imageWidth * zoom);
-				int num2 = (int)(imageHeight * zoom);
-				int num3;
-				if (clientRectangle.Width >= num)
+				int scaledWidth = (int)(imageWidth * zoom);
+				int scaledHeight = (int)(imageHeight * zoom);
+				int left;
+				if (clientRectangle.Width >= scaledWidth)
 				{
-					num3 = (clientRectangle.Width - num) / 2;
+					left = (clientRectangle.Width - scaledWidth) / 2;
 				}
 				else
 				{
-					Point autoScrollPosition = AutoScrollPosition;
-					num3 = autoScrollPosition.X;
+					left = AutoScrollPosition.X;
 				}
-				int num4 = num3;
-				int num5;
-				if (clientRectangle.Height >= num2)
+				int top;
+				if (clientRectangle.Height >= scaledHeight)
 				{
-					num5 = (clientRectangle.Height - num2) / 2;
+					top = (clientRectangle.Height - scaledHeight) / 2;
 				}
 				else
 				{
-					Point autoScrollPosition = AutoScrollPosition;
-					num5 = autoScrollPosition.Y;
+					top = AutoScrollPosition.Y;
 				}
-				int num6 = num5;
-				graphics.DrawImage(image, num4, num6, num, num2);
+				graphics.DrawImage(image, left, top, scaledWidth, scaledHeight);
 			}
 			else
 			{
@@ -569,11 +561,11 @@ namespace ZALRAREX.Imaging
 			try
 			{
 				Cursor = Cursors.WaitCursor;
-				Bitmap val = currentImage;
+				Bitmap previous = currentImage;
 				currentImage = ImageProcess.RotateImage(currentImage, angle);
-				if (val != null)
+				if (previous != null)
 				{
-					val.Dispose();
+					previous.Dispose();
 				}
 				UpdateImageSize();
 				Invalidate();
@@ -592,12 +584,10 @@ namespace ZALRAREX.Imaging
 		public void RotateFlip(int angle)
 		{
 			RotateFlipType rotateFlipType = default(RotateFlipType);
-			int num = 0;
 			try
 			{
 				Cursor = Cursors.WaitCursor;
-				num = angle;
-				switch (num)
+				switch (angle)
 				{
 				case 90:
 					rotateFlipType = RotateFlipType.Rotate90FlipNone;
@@ -639,10 +629,7 @@ namespace ZALRAREX.Imaging
 				this.Cursor = Cursors.WaitCursor;
 				if (saveImageHandler != null)
 				{
-					this.Invoke(saveImageHandler, new object[1]
-					{
-						currentImage
-					});
+					this.Invoke(saveImageHandler, new object[] { currentImage });
 				}
 				ImageProcess.SaveToJpeg(filePath, currentImage, 100L);
 				ImageProcess.CreateThumbnailImage(filePath);
@@ -690,8 +677,7 @@ namespace ZALRAREX.Imaging
 
 		private void CO_Image_MouseMove(object sender, MouseEventArgs e)
 		{
-			bool flag = isDragging;
-			if (flag)
+			if (isDragging)
 			{
 				Graphics graphics = CreateGraphics();
 				DrawDragFrame(graphics);
@@ -703,8 +689,7 @@ namespace ZALRAREX.Imaging
 
 		private void CO_Image_MouseUp(object sender, MouseEventArgs e)
 		{
-			bool flag = isDragging;
-			if (flag)
+			if (isDragging)
 			{
 				Cursor = Cursors.Default;
 				isDragging = false;
@@ -738,8 +723,7 @@ namespace ZALRAREX.Imaging
 			set
 			{
 				draggingEnabled = value;
-				bool flag = draggingEnabled;
-				if (flag)
+				if (draggingEnabled)
 				{
 					Cursor = Cursors.Cross;
 				}
@@ -758,8 +742,7 @@ namespace ZALRAREX.Imaging
 			}
 			set
 			{
-				bool flag = File.Exists(value);
-				if (flag)
+				if (File.Exists(value))
 				{
 					filePath = value;
 				}
