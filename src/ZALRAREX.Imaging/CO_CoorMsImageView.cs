@@ -5,7 +5,7 @@ namespace ZALRAREX.Imaging
 {
 	public class CO_CoorMsImageView : System.Windows.Forms.UserControl
 	{
-		private System.Windows.Forms.ToolStripButton btnAdnImgProcess;
+		private System.Windows.Forms.ToolStripButton btnImageProcess;
 		private System.Windows.Forms.ToolStripButton btnCropping;
 		private System.Windows.Forms.ToolStripButton btnFitToScreen;
 		private System.Windows.Forms.ToolStripButton btnLeft90;
@@ -19,7 +19,7 @@ namespace ZALRAREX.Imaging
 		private System.Windows.Forms.ToolStrip tlMain;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-		private System.Windows.Forms.ToolStripSeparator toolStripSplitButton1;
+		private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
 		private CO_ImageProcess ucImageProcess1;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
 		private CO_ImageView ucImageView1;
@@ -31,7 +31,7 @@ namespace ZALRAREX.Imaging
 			ucImageProcess1.IsShowCloseButton = true;
 		}
 
-		private void btnAdnImgProcess_Click(object sender, System.EventArgs e)
+		private void btnImageProcess_Click(object sender, System.EventArgs e)
 		{
 			if (ucImageView1.ViewImage != null)
 			{
@@ -132,7 +132,7 @@ namespace ZALRAREX.Imaging
 		private void InitializeComponent()
 		{
 			tlMain = new System.Windows.Forms.ToolStrip();
-			toolStripSplitButton1 = new System.Windows.Forms.ToolStripSeparator();
+			toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
 			btnZoomIn = new System.Windows.Forms.ToolStripButton();
 			btnZoomOut = new System.Windows.Forms.ToolStripButton();
 			btnFitToScreen = new System.Windows.Forms.ToolStripButton();
@@ -141,7 +141,7 @@ namespace ZALRAREX.Imaging
 			btnLeft90 = new System.Windows.Forms.ToolStripButton();
 			btnRight90 = new System.Windows.Forms.ToolStripButton();
 			btnUp180 = new System.Windows.Forms.ToolStripButton();
-			btnAdnImgProcess = new System.Windows.Forms.ToolStripButton();
+			btnImageProcess = new System.Windows.Forms.ToolStripButton();
 			btnSaveImage = new System.Windows.Forms.ToolStripButton();
 			toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
 			toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
@@ -177,12 +177,12 @@ namespace ZALRAREX.Imaging
 			tlMain.Font = new System.Drawing.Font("宋体", 10f);
 			tlMain.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
 			tlMain.ImageScalingSize = new System.Drawing.Size(20, 20);
-			tlMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[14]
+			tlMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[]
 			{
 				btnZoomIn,
 				btnZoomOut,
 				btnFitToScreen,
-				toolStripSplitButton1,
+				toolStripSeparator4,
 				btnCropping,
 				btnUndoCut,
 				toolStripSeparator3,
@@ -190,7 +190,7 @@ namespace ZALRAREX.Imaging
 				btnRight90,
 				btnUp180,
 				toolStripSeparator2,
-				btnAdnImgProcess,
+				btnImageProcess,
 				toolStripSeparator1,
 				btnSaveImage
 			});
@@ -228,8 +228,8 @@ namespace ZALRAREX.Imaging
 			btnFitToScreen.Text = "Btn_Fit";
 			btnFitToScreen.ToolTipText = "1:1显示";
 			btnFitToScreen.Click += new System.EventHandler(this.btnFitToScreen_Click);
-			toolStripSplitButton1.Name = "toolStripSplitButton1";
-			toolStripSplitButton1.Size = new System.Drawing.Size(6, 31);
+			toolStripSeparator4.Name = "toolStripSplitButton1";
+			toolStripSeparator4.Size = new System.Drawing.Size(6, 31);
 			btnCropping.CheckOnClick = true;
 			btnCropping.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			btnCropping.Image = global::Properties.Resources.TJ_jietu_b;
@@ -284,16 +284,16 @@ namespace ZALRAREX.Imaging
 			btnUp180.Click += new System.EventHandler(this.btnUp180_Click);
 			toolStripSeparator2.Name = "toolStripSeparator2";
 			toolStripSeparator2.Size = new System.Drawing.Size(6, 31);
-			btnAdnImgProcess.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			btnAdnImgProcess.Image = global::Properties.Resources.TJ_stack_of_photos;
-			btnAdnImgProcess.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-			btnAdnImgProcess.ImageTransparentColor = System.Drawing.Color.Magenta;
-			btnAdnImgProcess.Margin = new System.Windows.Forms.Padding(5, 1, 5, 2);
-			btnAdnImgProcess.Name = "btnAdnImgProcess";
-			btnAdnImgProcess.Size = new System.Drawing.Size(28, 28);
-			btnAdnImgProcess.Text = "Btn_Edit";
-			btnAdnImgProcess.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-			btnAdnImgProcess.Click += new System.EventHandler(this.btnAdnImgProcess_Click);
+			btnImageProcess.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+			btnImageProcess.Image = global::Properties.Resources.TJ_stack_of_photos;
+			btnImageProcess.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+			btnImageProcess.ImageTransparentColor = System.Drawing.Color.Magenta;
+			btnImageProcess.Margin = new System.Windows.Forms.Padding(5, 1, 5, 2);
+			btnImageProcess.Name = "btnAdnImgProcess";
+			btnImageProcess.Size = new System.Drawing.Size(28, 28);
+			btnImageProcess.Text = "Btn_Edit";
+			btnImageProcess.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
+			btnImageProcess.Click += new System.EventHandler(this.btnImageProcess_Click);
 			toolStripSeparator1.Name = "toolStripSeparator1";
 			toolStripSeparator1.Size = new System.Drawing.Size(6, 31);
 			btnSaveImage.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
@@ -361,9 +361,9 @@ namespace ZALRAREX.Imaging
 			ucImageView1.Print(false);
 		}
 
-		public void PrintImage(bool showDialog)
+		public void PrintImage(bool fullPage)
 		{
-			ucImageView1.Print(showDialog);
+			ucImageView1.Print(fullPage);
 		}
 
 		private void ucImageView1_Image_Cropped()

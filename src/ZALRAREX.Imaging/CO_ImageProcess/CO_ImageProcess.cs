@@ -222,9 +222,7 @@ namespace ZALRAREX.Imaging
         /// <param name="e">事件参数</param>
         private void btnRotateLeft1_Click(object sender, EventArgs e)
         {
-            bool _isEmpty = (ucImage1.SourceImage == null);
-
-            if (_isEmpty)
+            if (ucImage1.SourceImage == null)
             {
                 System.Windows.Forms.MessageBox.Show("读取文件失败", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
@@ -237,9 +235,7 @@ namespace ZALRAREX.Imaging
 
         private void btnRotateRight1_Click(object sender, EventArgs e)
         {
-            bool _isEmpty = (ucImage1.SourceImage == null);
-
-            if (_isEmpty)
+            if (ucImage1.SourceImage == null)
             {
                 System.Windows.Forms.MessageBox.Show("读取文件失败", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
@@ -271,9 +267,7 @@ namespace ZALRAREX.Imaging
         /// <param name="e">事件参数</param>
         private void btnContrastAdd1_Click(object sender, EventArgs e)
         {
-            bool _isEmpty = (ucImage2.SourceImage == null);
-
-            if (_isEmpty)
+            if (ucImage2.SourceImage == null)
             {
                 System.Windows.Forms.MessageBox.Show("请点击确定按钮之后进行操作", "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -292,9 +286,7 @@ namespace ZALRAREX.Imaging
         /// <param name="e">事件参数</param>
         private void btnContrastSub1_Click(object sender, EventArgs e)
         {
-            bool _isEmpty = (ucImage2.SourceImage == null);
-
-            if (_isEmpty)
+            if (ucImage2.SourceImage == null)
             {
                 System.Windows.Forms.MessageBox.Show("请点击确定按钮之后进行操作", "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -313,9 +305,7 @@ namespace ZALRAREX.Imaging
         /// <param name="e">事件参数</param>
         private void btnBrightnessAdd1_Click(object sender, EventArgs e)
         {
-            bool _isEmpty = (ucImage2.SourceImage == null);
-
-            if (_isEmpty)
+            if (ucImage2.SourceImage == null)
             {
                 System.Windows.Forms.MessageBox.Show("请点击确定按钮之后进行操作", "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -334,9 +324,7 @@ namespace ZALRAREX.Imaging
         /// <param name="e">事件参数</param>
         private void btnBrightnessSub1_Click(object sender, EventArgs e)
         {
-            bool _isEmpty = (ucImage2.SourceImage == null);
-
-            if (_isEmpty)
+            if (ucImage2.SourceImage == null)
             {
                 System.Windows.Forms.MessageBox.Show("请点击确定按钮之后进行操作", "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -355,7 +343,6 @@ namespace ZALRAREX.Imaging
         {
             if (ucImage1.DraggedImage != null)
             {
-                Rectangle rct = ucImage1.DraggedRectangle;
                 this.Cursor = Cursors.WaitCursor;
                 Bitmap image = null;
                 //处理选框区域
@@ -363,21 +350,16 @@ namespace ZALRAREX.Imaging
                 {
                     if (btnSelectImage.Checked)
                     {
-                        bool _iSource = (ucImage2.SourceImage == null);
-
-                        if (_iSource)
+                        if (ucImage2.SourceImage == null)
                         {
                             image = (Bitmap)ucImage1.SourceImage.Clone();
 
-                            Graphics gh2 = null;
-
-                            using (gh2 = Graphics.FromImage(image))
+                            using (Graphics gh2 = Graphics.FromImage(image))
                             {
                                 gh2.FillRectangle(Brushes.White, 0, 0, image.Width, image.Height);
                                 gh2.DrawImage(image, 0, 0);
 
                                 gh2.Save();
-                                gh2.Dispose();
                             }
                         }
                         else
