@@ -201,8 +201,8 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Language.JEJAK_GETIMAGETHUMBNAIL_ERROR_OCCURED, Language.JEJAK_ERROR_LABEL, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_GETIMAGETHUMBNAIL, Language.JEJAK_ERR_CAPTION, exception.Message);
+                MessageBox.Show(Language.GET_THUMBNAIL_ERROR, Language.ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.COMPONENT_NAME, Language.GET_THUMBNAIL, Language.IMAGE_ERROR_CAPTION, exception.Message);
             }
             return thumbnailImage;
         }
@@ -220,11 +220,11 @@ namespace ZALRAREX.Imaging
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.AutoScaleMode = AutoScaleMode.Font;
 
-            this.saveFileDialog.Filter = Language.JEJAK_SAVE_FILTER;
-            this.saveFileDialog.InitialDirectory = Language.JEJAK_FILTER;
+            this.saveFileDialog.Filter = Language.SAVE_FILTER;
+            this.saveFileDialog.InitialDirectory = Language.SAVE_FOLDER;
 
             this.BackColor = SystemColors.ButtonShadow;
-            this.Name = Language.JEJAK_COMPONENT_NAME;
+            this.Name = Language.COMPONENT_NAME;
             this.Size = new Size(885, 360);
             this.ResumeLayout(false);
         }
@@ -246,8 +246,8 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Language.JEJAK_LOAD_IMAGE + exception.Message, Language.JEJAK_ERR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_LOADIMAGEFILE, Language.JEJAK_ERR_ICON, exception.Message);
+                MessageBox.Show(Language.LOAD_IMAGE_FILE_ERROR + exception.Message, Language.IMAGE_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.COMPONENT_NAME, Language.LOAD_IMAGE_FILE, Language.IMAGE_FILE_ERROR_CAPTION, exception.Message);
             }
             finally
             {
@@ -286,8 +286,8 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Language.CO_ERROR_LOAD_IMAGE + exception.Message, Language.JEJAK_COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.CO_LOADIMAGE, Language.JEJAK_ERR_ICON, exception.Message);
+                MessageBox.Show(Language.LOAD_IMAGE_ERROR + exception.Message, Language.COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.COMPONENT_NAME, Language.LOAD_IMAGE, Language.IMAGE_FILE_ERROR_CAPTION, exception.Message);
             }
             finally
             {
@@ -321,8 +321,8 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Language.AL_LOAD_IMAGE + exception.Message, Language.AL_ERR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                LogProxy.AddErrorLog(Language.AL_COMPO_NAME, Language.AL_ERR_CAPTION, Language.NV_NAME_CO_ERR_LOADIMAGE, exception.Message);
+                MessageBox.Show(Language.LOAD_SCAN_IMAGE_ERROR + exception.Message, Language.SCAN_IMAGE_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.COMPONENT_NAME, Language.SCAN_IMAGE_ERROR_CAPTION, Language.LOAD_SCAN_IMAGE_ERROR_CAPTION, exception.Message);
             }
             finally
             {
@@ -535,7 +535,7 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                LogProxy.AddErrorLog(Language.JEJAK_OE_COMPO_NAME, Language.JEJAK_OE_ERROR_CAPTION, Language.JEJAK_OE_POSTFIX_NAME, exception.Message);
+                LogProxy.AddErrorLog(Language.COMPONENT_NAME, Language.PAINT_ERROR_CAPTION, Language.PAINT_IMAGE, exception.Message);
             }
         }
 
@@ -591,7 +591,7 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Language.CO_ROTATE + exception.Message, Language.CO_CAPTION_ERR, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(Language.ROTATE_ERROR + exception.Message, Language.ROTATE_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {
@@ -614,7 +614,7 @@ namespace ZALRAREX.Imaging
 
                 if (this.filePath == "")
                 {
-                    this.saveFileDialog.Title = Language.CO_SAVE_TIFF_AND_JPGFILE;
+                    this.saveFileDialog.Title = Language.SAVE_TIFF_AND_JPG_FILE;
                     if (System.Windows.Forms.DialogResult.OK == this.saveFileDialog.ShowDialog())
                     {
                         if (!this.saveFileDialog.FileName.ToLower().EndsWith(".jpg"))
@@ -629,7 +629,7 @@ namespace ZALRAREX.Imaging
                     }
                     else
                     {
-                        MessageBox.Show(Language.JEJAK_ERROR_NOT_SAVING, Language.JEJAK_ERR_CAPTION);
+                        MessageBox.Show(Language.NOT_SAVED, Language.IMAGE_ERROR_CAPTION);
                         return false;
                     }
                 }
@@ -649,8 +649,8 @@ namespace ZALRAREX.Imaging
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Language.JEJAK_ERROR_SAVE_IMAGEFILE + exception.Message, Language.JEJAK_COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                LogProxy.AddErrorLog(Language.JEJAK_COMPONENT_NAME, Language.JEJAK_ICON_ERR_ICON, "Error Occured during Saving image", exception.Message);
+                MessageBox.Show(Language.SAVE_IMAGE_FILE_ERROR + exception.Message, Language.COMPONENT_NAME, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                LogProxy.AddErrorLog(Language.COMPONENT_NAME, Language.SAVE_IMAGE, "Error Occured during Saving image", exception.Message);
                 
                 result = false;            
             }

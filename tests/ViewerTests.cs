@@ -48,9 +48,9 @@ namespace ZALRAREX.Imaging.Tests
 
             string text = Ui.Message(() => Viewer("/no/such/picture.png"));
 
-            Assert.StartsWith(Language.JEJAK_LOAD_IMAGE, text);
+            Assert.StartsWith(Language.LOAD_IMAGE_FILE_ERROR, text);
             string line = File.ReadAllLines(log).Skip(lines).Single();
-            Assert.Contains(Language.JEJAK_LOADIMAGEFILE, line);
+            Assert.Contains(Language.LOAD_IMAGE_FILE, line);
         }
 
         [Fact]
@@ -165,7 +165,7 @@ namespace ZALRAREX.Imaging.Tests
             int saved = 0;
             view.SaveImage += image => saved++;
             bool result = true;
-            Assert.Equal(Language.JEJAK_ERROR_NOT_SAVING, Ui.Message(() => result = view.Save()));
+            Assert.Equal(Language.NOT_SAVED, Ui.Message(() => result = view.Save()));
             Assert.False(result);
             Assert.Equal(0, saved);
         }
